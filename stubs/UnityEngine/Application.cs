@@ -42,6 +42,7 @@ namespace UnityEngine
 			Input.touches = new Touch[0];
 			Input.anyKeyDown = false;
 			builder(loadedLevel = 0);
+			Wake();
 		}
 		
 		// The host's: runs one frame.
@@ -50,30 +51,35 @@ namespace UnityEngine
 			Time.frames++;
 			Time.deltaTime = Time.step * Time.timeScale;
 			Time.time += Time.deltaTime;
-			List<GameObject> objects = GameObject.scene.ToList();
-			List<MonoBehaviour> scripts = objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
-			foreach(MonoBehaviour script in scripts.Where(script => !script.awoken))
-			{
-				script.awoken = true;
-				script.Send("Awake");
-			}
+			List<MonoBehaviour> scripts = Object.FindObjectsOfType<MonoBehaviour>().ToList();
 			foreach(MonoBehaviour script in scripts.Where(script => !script.started))
 			{
 				script.started = true;
 				script.Send("Start");
 			}
-			Collide(objects.SelectMany(go => go.components.OfType<SphereCollider>()).Where(c => c.enabled).ToList());
+			Collide(Object.FindObjectsOfType<SphereCollider>().Where(c => c.enabled).ToList());
 			scripts.ForEach(script => script.Send("Update"));
-			foreach(var doom in Object.doomed.Where(doom => doom.at <= Time.time).ToList())
-			{
-				Object.doomed.Remove(doom);
-				doom.go.Kill();
-			}
 			if(loading)
 			{
 				loading = false;
 				GameObject.scene.Where(go => go.transform.parent == null && !go.kept).ToList().ForEach(go => go.Kill());
 				builder(loadedLevel);
+			}
+			Wake();
+			foreach(var doom in Object.doomed.Where(doom => doom.at <= Time.time).ToList())
+			{
+				Object.doomed.Remove(doom);
+				doom.go.Kill();
+			}
+		}
+		
+		// Awake goes once to each new script, after its object is made.
+		static void Wake()
+		{
+			foreach(MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>().Where(script => !script.awoken))
+			{
+				script.awoken = true;
+				script.Send("Awake");
 			}
 		}
 		
