@@ -158,7 +158,12 @@ public class Enemy : MonoBehaviour
 			Instantiate(kaboom, transform.position + adjustment, Quaternion.identity);
 			gms.AlienDied();
 			gms.flash(0);
-			gms.showWarning(-1f);
+			// Counts down only an attack that this saucer counted up and has not counted down yet.
+			if(attacking == true && calledWarning == false)
+			{
+				gms.showWarning(-1f);
+				calledWarning = true;
+			}
 			Destroy(center, 0.2f);
 			// Turns the target's collider back on so another saucer can pick it.
 			if(attacking == true)

@@ -125,6 +125,15 @@ public class GameTests
 	}
 	
 	[Fact]
+	public void SaucerHitBeforeItAttacksLeavesTheWarningForTheNext()
+	{
+		JumpIntoSaucer();
+		Assert.Equal("1", Gms.points.text);
+		Until(() => Saucers.Any(s => s.transform.localPosition.y < 39.7f));
+		Assert.True(Gms.warningSign.enabled);
+	}
+	
+	[Fact]
 	public void BirdRunsIntoAHouse()
 	{
 		GameObject house = GameObject.Find("01");
