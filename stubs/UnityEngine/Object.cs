@@ -93,10 +93,9 @@ namespace UnityEngine
 			var go = new GameObject(name) { tag = tag };
 			copies[this] = go;
 			copies[transform] = go.transform;
+			go.transform.SetParent(parent);
 			go.transform.localPosition = transform.localPosition;
 			go.transform.localRotation = transform.localRotation;
-			go.transform.up = parent;
-			parent?.children.Add(go.transform);
 			foreach(Component component in components.Skip(1))
 			{
 				Component mine = component.Clone();
