@@ -166,7 +166,7 @@ public class Enemy : MonoBehaviour
 			}
 			Destroy(center, 0.2f);
 			// Turns the target's collider back on so another saucer can pick it.
-			if(attacking == true)
+			if(attacking == true && smallTarget != null)
 			{
 				smallTarget.GetComponent<Collider>().enabled = true;
 				
